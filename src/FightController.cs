@@ -1,0 +1,81 @@
+/*
+ * Runs a fight: it spawns the chosen boss with health scaled to progress, spawns falling buttons
+ * on random lanes until the boss dies, and counts misses against three lives.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class FightController : MonoBehaviour {
+	public Transform[] lines;
+	public GameObject btnprefab;
+	public Transform bossPlace;
+	Animator anim;
+	BossDatabase database;
+	EnemyController enemy;
+	CanvasController ctroller;
+	AudioSource source;
+	public AudioClip[] clips;
+	public int currhp;
+	bool dropTimer;
+	void Awake () {
+		source = GetComponent<AudioSource> ();
+		// Each fight costs one "Power", which starts at 5.
+		PlayerPrefs.SetInt ("Power",PlayerPrefs.GetInt("Power",5)-1);
+		database = GameObject.FindGameObjectWithTag ("BossDatabase").GetComponent<BossDatabase>();
+		ctroller = GetComponent<CanvasController>();
+		// CurrBoss is saved by the map scene before this scene loads.
+		GameObject bosspref = Instantiate (database.bosses[PlayerPrefs.GetInt("CurrBoss")], bossPlace.position,bossPlace.rotation) as GameObject;
+		// Example: LevelC 4 gives a boss with 120 HP.
+		float bosshp = 100+PlayerPrefs.GetInt("LevelC",0)*5;
+		bosspref.AddComponent<EnemyController> ().InitializeBoss (bosshp);
+	}
+	// Use this for initialization
+	void Start () {
+		currhp = 3;
+		anim = GetComponent<Animator> ();
+		enemy = GameObject.FindGameObjectWithTag ("Enemy").GetComponent<EnemyController>();
+		StartCoroutine (Spawner ());
+
+	}
+	/// <summary>
+	/// dropTimer switches between two checks, one for whole seconds divisible by 120 and one for
+	/// seconds divisible by 121, and each match adds one "Power".
+	/// </summary>
+	void Update () {
+		if (!dropTimer) {
+			if ((int)Time.realtimeSinceStartup % 120 == 0) {
+				print ("++");
+				dropTimer = true;
+				PlayerPrefs.SetInt ("Power",PlayerPrefs.GetInt("Power",5)+1);
+			}
+		} else {
+			if ((int)Time.realtimeSinceStartup % 121 == 0) {
+				print ("Harlow");
+				dropTimer = false;
+				PlayerPrefs.SetInt ("Power",PlayerPrefs.GetInt("Power",5)+1);
+			}
+		}
+	}
+	public void AudioEffect () {
+		// Clip 0 or 1 plays on a hit; clip 2 is the miss sound.
+		source.PlayOneShot (clips[Random.Range (0, 2)]);
+	}
+
+	public void OnFailButton() {
+		source.PlayOneShot (clips [2]);
+		currhp--;
+		anim.SetTrigger ("Blood");
+		enemy.GetComponent<Animator> ().SetTrigger ("Attack");
+		if (currhp<=0) {
+			ctroller.OnLose ();
+		}
+	}
+	IEnumerator Spawner () {
+		while (enemy.CurrHP > 0) {
+			GameObject _btn = Instantiate (btnprefab, lines [Random.Range (0, lines.Length)], false) as GameObject;
+			// The gap between buttons shrinks with wins; for example, LevelC 10 gives 1.2 seconds.
+			yield return new WaitForSeconds (1.5f - PlayerPrefs.GetInt ("LevelC", 0)*0.03f);
+		}
+	}
+}
