@@ -56,6 +56,7 @@ public class PlayerController : MonoBehaviour {
 
     public void GetSunset(Vector3 ss)
     {
+        sunset = true;
         StartCoroutine(GoLevel(ss));
         anim.SetBool("Walk", true);
     }
