@@ -1,7 +1,4 @@
-// The example's layout of the two scenes that the game loads, as the Unity editor would hold them: every
-// field, tag, button and slider that the scripts use, with blank placeholders for art. No game rule here.
-using System;
-using System.Linq;
+// The layout of the game's two scenes as the editor would hold them, with blank placeholders for art.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -30,7 +27,7 @@ public static class Scenes {
 
 	static void Database () {
 		Make ("BossDatabase", null, "BossDatabase", 0, 0, 0, typeof (BossDatabase)).GetComponent<BossDatabase> ().bosses =
-			Enumerable.Range (0, 3).Select (i => Engine.Prefab (Make ("Boss" + i, null, "Enemy", 0, 0, 0, typeof (Animator), typeof (Renderer)))).ToArray ();
+			Enumerable.Range (0, 3).Select (i => Engine.Prefab (Make ("Boss" + i, null, "Enemy", 0, 0, 0, typeof (Animator)))).ToArray ();
 	}
 
 	static void MainScene () {
@@ -91,11 +88,7 @@ public static class Scenes {
 		ui.fightLayer = Ui ("FightLayer", canvas);
 		ui.enemyhpbar = Ui ("HealthBar", ui.fightLayer, typeof (Image)).GetComponent<Image> ();
 		Press ("ARButton", ui.fightLayer, ui.OnAr);
-		fight.lines = Enumerable.Range (0, 4).Select (i => {
-			var lane = Ui ("Lane" + i, ui.fightLayer).GetComponent<RectTransform> ();
-			lane.anchoredPosition = new Vector2 (-150 + 100 * i, 0);
-			return (Transform)lane;
-		}).ToArray ();
+		fight.lines = Enumerable.Range (0, 4).Select (i => Ui ("Lane" + i, ui.fightLayer).transform).ToArray ();
 		ui.winLayer = Ui ("ResultLayer", canvas);
 		ui.winLayer.SetActive (false);
 		ui.loseText = Ui ("ResultText", ui.winLayer, typeof (Text)).GetComponent<Text> ();

@@ -1,12 +1,11 @@
 // Lays out the scenes through the example's own layout and drives them with the example's commands.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 static class Play {
-	/// A start with these saved PlayerPrefs (ints, or floats), then its first frame.
+	/// A start with these PlayerPrefs saved, and its first frame.
 	public static void Launch (params (string key, object value)[] prefs) {
 		Scenes.Register ();
 		Engine.Reset ();
@@ -18,6 +17,9 @@ static class Play {
 
 	public static T Get<T> (string name) => Engine.objects.First (g => g.name == name).GetComponent<T> ();
 	public static bool Shown (string name) => Engine.objects.Any (g => g.name == name && g.activeInHierarchy);
+
+	public static string Stops () => string.Join (", ", GameObject.FindGameObjectsWithTag ("Level").Select (g => g.name
+		+ (g.GetComponent<LevelController> ().canGo ? " open " : " locked ") + (g.GetComponent<Renderer> ().material.color.g > 0 ? "white" : "red")));
 
 	public static void Tap (string name) {
 		var p = Camera.main.WorldToScreenPoint (Get<Transform> (name).position);

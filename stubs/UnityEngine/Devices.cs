@@ -1,5 +1,4 @@
-// Stand-ins for the ad service (UnityEngine.Advertisements) and the device camera (WebCamTexture): not the
-// real ones. No ad is shown and nothing is captured.
+// Stand-ins for the ad service and the device camera: no ad is shown and nothing is captured.
 using System;
 
 namespace UnityEngine.Advertisements {
@@ -11,7 +10,6 @@ namespace UnityEngine.Advertisements {
 
 	public static class Advertisement {
 		public static bool IsReady (string placementId = null) => true;
-		/// Prints one line naming the placement; the ad counts as watched to the end.
 		public static void Show (string placementId = "video", ShowOptions options = null) {
 			Console.WriteLine ("Advertisement: " + placementId);
 			options?.resultCallback?.Invoke (ShowResult.Finished);
@@ -20,13 +18,10 @@ namespace UnityEngine.Advertisements {
 }
 
 namespace UnityEngine {
-	public struct WebCamDevice {
-		public string name;
-	}
+	public struct WebCamDevice { }
 
 	public class WebCamTexture : Texture {
-		/// One stand-in camera; a test may empty the list.
-		public static WebCamDevice[] devices = { new WebCamDevice { name = "stand-in camera" } };
+		public static WebCamDevice[] devices = { new WebCamDevice () };
 		public bool isPlaying;
 		public void Play () => isPlaying = true;
 		public void Stop () => isPlaying = false;

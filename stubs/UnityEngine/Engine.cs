@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine (not Unity): the host's side. It lays out a registered scene, wakes its
-// scripts, runs the frames (Start, Update, coroutines, Destroy and scene loads at the end of a frame)
-// and clones prefabs. The example and the tests drive it; the game's rules stay in src/.
+// Stand-in for the Unity engine (not Unity), the host's side: scenes, frames, coroutines and prefab clones.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,10 +18,10 @@ namespace UnityEngine {
 		static readonly List<Routine> routines = new ();
 		class Routine { public MonoBehaviour owner; public IEnumerator body; public int frame; public float until; }
 
-		/// Forgets every scene object and restarts the clock; PlayerPrefs are read from prefsFile (none: kept in memory only).
+		/// Restarts the clock; PlayerPrefs come from prefsFile, or with none live in memory only.
 		public static void Reset (string prefsFile = null) {
-			objects.Clear (); routines.Clear (); doomed.Clear ();
-			next = null; frame = loads = 0;
+			next = null;
+			frame = loads = 0;
 			PlayerPrefs.Open (prefsFile);
 		}
 
@@ -36,20 +34,21 @@ namespace UnityEngine {
 			foreach (var g in objects.ToList ()) if (g.transform.parent == null) Wake (g);
 		}
 
-		/// Takes a laid-out object out of the scene, as a prefab asset: no look-up finds it and it gets no calls.
+		/// Takes a laid-out object out of the scene as a prefab.
 		public static GameObject Prefab (GameObject g) {
 			objects.RemoveAll (o => Under (o.transform, g.transform));
 			return g;
 		}
 
-		/// A touch released at a screen point: Input.GetMouseButtonUp(0) is true during the next frame.
 		public static void Tap (float x, float y) {
 			Input.mousePosition = new Vector3 (x, y, 0);
 			Input.up = true;
 		}
 
-		public static void Frame () {
+		/// input (a click, as the event system sends it) comes after Start, before Update.
+		public static void Frame (Action input = null) {
 			foreach (var b in Live ()) if (!b.started) { b.started = true; Call (b, "Start"); }
+			input?.Invoke ();
 			foreach (var b in Live ()) if (b.started) Call (b, "Update");
 			foreach (var r in routines.ToList ())
 				if (routines.Contains (r) && frame > r.frame && Time.realtimeSinceStartup >= r.until && !doomed.Contains (r.owner.gameObject)) Step (r);
@@ -61,7 +60,8 @@ namespace UnityEngine {
 			doomed.Clear ();
 			frame++;
 			Input.up = false;
-			if (next != null) { var s = next; next = null; Load (s); }
+			if (next != null) Load (next);
+			next = null;
 		}
 
 		static List<MonoBehaviour> Live () =>
@@ -89,7 +89,7 @@ namespace UnityEngine {
 		}
 
 		static void Step (Routine r) {
-			if (!r.body.MoveNext ()) { routines.Remove (r); return; }
+			if (!r.body.MoveNext ()) routines.Remove (r);
 			r.frame = frame;
 			r.until = r.body.Current is WaitForSeconds w ? Time.realtimeSinceStartup + w.seconds : 0;
 		}
@@ -128,18 +128,14 @@ namespace UnityEngine {
 			return g;
 		}
 
-		/// Points the clone's references into the copied hierarchy, as Unity does for a prefab's fields and events.
+		/// Points the clone's references and button listeners into the copied hierarchy; each clone gets its own material.
 		static void Remap (Component c, Dictionary<Object, Object> map) {
 			for (var t = c.GetType (); t != typeof (Object); t = t.BaseType)
 				foreach (var f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					var v = f.GetValue (c);
 					if (v is Object o && map.TryGetValue (o, out var n)) f.SetValue (c, n);
 					else if (v is Material m) f.SetValue (c, m.Copy ());
-					else if (v is Object[] a) {
-						var copy = (Object[])a.Clone ();
-						for (int i = 0; i < copy.Length; i++) if (copy[i] != null && map.TryGetValue (copy[i], out var e)) copy[i] = e;
-						f.SetValue (c, copy);
-					} else if (v is Events.UnityEventBase ev) f.SetValue (c, ev.Remap (map));
+					else if (v is Events.UnityEventBase e) f.SetValue (c, e.Remap (map));
 				}
 		}
 	}

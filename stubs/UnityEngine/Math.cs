@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity): vectors, rotations, colours and Random; System.Numerics does
-// the arithmetic.
+// Stand-in for the Unity engine (not Unity): vectors, rotations, colours and Random.
 using System;
 using N = System.Numerics;
 
@@ -37,14 +36,12 @@ namespace UnityEngine {
 		N.Quaternion Q => new (x, y, z, w);
 		const float Deg = MathF.PI / 180;
 		public static Quaternion identity => new (N.Quaternion.Identity);
-		/// Rotates z degrees around z, then x around x, then y around y.
 		public static Quaternion Euler (Vector3 euler) => new (N.Quaternion.CreateFromYawPitchRoll (euler.y * Deg, euler.x * Deg, euler.z * Deg));
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t) => new (N.Quaternion.Lerp (a.Q, b.Q, Math.Clamp (t, 0, 1)));
 		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => new (N.Quaternion.Slerp (a.Q, b.Q, Math.Clamp (t, 0, 1)));
-		/// The rotation that turns the z axis toward forward; identity for a zero vector.
 		public static Quaternion LookRotation (Vector3 forward) {
 			float length = forward.V.Length ();
-			return length == 0 ? identity : Euler (new Vector3 (-MathF.Asin (forward.y / length) / Deg, MathF.Atan2 (forward.x, forward.z) / Deg, 0));
+			return length == 0 ? identity : new (N.Quaternion.CreateFromYawPitchRoll (MathF.Atan2 (forward.x, forward.z), -MathF.Asin (forward.y / length), 0));
 		}
 		public static Quaternion Inverse (Quaternion q) => new (N.Quaternion.Inverse (q.Q));
 		public static Vector3 operator * (Quaternion q, Vector3 v) => Vector3.Of (N.Vector3.Transform (v.V, q.Q));
@@ -60,9 +57,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random random = new ();
-		public static void InitState (int seed) => random = new System.Random (seed);
-		/// The upper bound is excluded.
+		static readonly System.Random random = new ();
 		public static int Range (int min, int max) => random.Next (min, max);
 	}
 }

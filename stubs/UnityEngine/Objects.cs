@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity): objects, components, transforms and scripts, with only the
-// members that the game's scripts and the example call.
+// Stand-in for the Unity engine (not Unity): objects, components, transforms and scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,8 +39,8 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () => components.OfType<T> ().FirstOrDefault ();
 		public T[] GetComponents<T> () => components.OfType<T> ().ToArray ();
-		public T GetComponentInChildren<T> () => GetComponent<T> () ?? transform.children
-			.Where (t => t.gameObject.activeInHierarchy).Select (t => t.gameObject.GetComponentInChildren<T> ()).FirstOrDefault (c => c != null);
+		public T GetComponentInChildren<T> () =>
+			GetComponent<T> () ?? transform.children.Select (t => t.gameObject.GetComponentInChildren<T> ()).FirstOrDefault (c => c != null);
 
 		public T AddComponent<T> () where T : Component => (T)AddComponent (typeof (T));
 		public Component AddComponent (Type type) {
@@ -103,15 +102,13 @@ namespace UnityEngine {
 		public Vector2 anchoredPosition;
 	}
 
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute {
 		public RequireComponent (Type type) { }
 	}
 
-	public class YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction {
+	public class WaitForFixedUpdate { }
+	public class WaitForEndOfFrame { }
+	public class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds (float seconds) => this.seconds = seconds;
 	}

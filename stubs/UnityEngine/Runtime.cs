@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity): time, input, camera and raycasts, PlayerPrefs, scenes, logging,
-// and the components that the scripts read or set (renderer, animator, audio, particles).
+// Stand-in for the Unity engine (not Unity): time, input, camera, raycasts, PlayerPrefs, scenes, components.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,26 +7,24 @@ using System.Linq;
 
 namespace UnityEngine {
 	public static class Time {
-		/// Each frame is one fixed step of game time.
 		public static float deltaTime => Engine.frameTime;
-		/// The game clock, advanced by the frames from 0 at the start.
-		public static float realtimeSinceStartup => (float)(Engine.frame * (double)Engine.frameTime);
+		/// The game clock, advanced by the frames; the engine's start-up takes 1 s before the first frame.
+		public static float realtimeSinceStartup => (float)(1 + Engine.frame * (double)Engine.frameTime);
 	}
 
 	public static class Input {
 		public static Vector3 mousePosition;
-		/// Set by the host, as the device's accelerometer would.
-		public static Vector3 acceleration;
+		public static Vector3 acceleration; // set by the host
 		internal static bool up;
 		public static bool GetMouseButtonUp (int button) => button == 0 && up;
 	}
 
 	public static class Debug {
 		public static void Log (object message) => Console.WriteLine (message);
-		public static void LogError (object message) => Console.WriteLine (message);
+		public static void LogError (object message) => Log (message);
 	}
 
-	/// Ints and floats by key, written to a file (when the host names one) at each change.
+	/// Written to the host's file at each change.
 	public static class PlayerPrefs {
 		static readonly Dictionary<string, object> values = new ();
 		static string file;
@@ -50,7 +47,7 @@ namespace UnityEngine {
 		public static void Save () {
 			if (file == null) return;
 			Directory.CreateDirectory (Path.GetDirectoryName (file));
-			File.WriteAllLines (file, values.OrderBy (p => p.Key, StringComparer.Ordinal)
+			File.WriteAllLines (file, values.OrderBy (p => p.Key)
 				.Select (p => $"{p.Key} {(p.Value is int ? "int" : "float")} {Convert.ToString (p.Value, CultureInfo.InvariantCulture)}"));
 		}
 	}
@@ -90,7 +87,6 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		/// The nearest enabled sphere collider of an active object that the ray meets.
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo) {
 			hitInfo = default;
 			float nearest = float.MaxValue;
@@ -114,7 +110,6 @@ namespace UnityEngine {
 		public Material material = new ();
 	}
 
-	/// Keeps the triggers and bools that the scripts set, so that they can be seen.
 	public class Animator : Behaviour {
 		public List<string> triggers;
 		public Dictionary<string, bool> bools;
@@ -125,7 +120,6 @@ namespace UnityEngine {
 	public class AudioClip : Object { }
 	public class Sprite : Object { }
 
-	/// Counts what it plays; no sound is made.
 	public class AudioSource : Behaviour {
 		public float volume = 1;
 		public int plays;
@@ -134,7 +128,7 @@ namespace UnityEngine {
 		public void PlayOneShot (AudioClip clip) { plays++; lastShot = clip; }
 	}
 
-	/// Alive for duration seconds after it is laid out; with children, while any child system is alive.
+	/// Alive for duration seconds after it is laid out.
 	public class ParticleSystem : Component {
 		public float duration = 1;
 		readonly float start = Time.realtimeSinceStartup;
@@ -145,7 +139,7 @@ namespace UnityEngine {
 
 namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
-		/// At the end of the frame every object of the scene goes and the named scene is laid out.
+		/// Takes effect at the end of the frame.
 		public static void LoadScene (string sceneName) => Engine.next = sceneName;
 	}
 }

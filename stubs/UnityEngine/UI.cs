@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity): the UI components and events that the scripts and the example use.
+// Stand-in for the Unity engine (not Unity): UI components and events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,6 @@ namespace UnityEngine.Events {
 
 	public class UnityEventBase {
 		internal List<Delegate> calls = new ();
-		/// A copy whose listeners on objects of a cloned hierarchy call the clones instead.
 		internal UnityEventBase Remap (Dictionary<Object, Object> map) {
 			var e = (UnityEventBase)MemberwiseClone ();
 			e.calls = calls.Select (d => d.Target is Object o && map.TryGetValue (o, out var n) ? Delegate.CreateDelegate (d.GetType (), n, d.Method) : d).ToList ();
@@ -42,14 +41,12 @@ namespace UnityEngine.UI {
 	public class Text : Graphic {
 		public string text = "";
 	}
-	public class Selectable : Behaviour { }
-	public class Button : Selectable {
+	public class Button : Behaviour {
 		public UnityEvent onClick = new ();
 	}
-	public class Slider : Selectable {
+	public class Slider : Behaviour {
 		float current;
 		public UnityEvent<float> onValueChanged = new ();
-		/// A new value is handed to onValueChanged.
 		public float value {
 			get => current;
 			set { if (current == value) return; current = value; onValueChanged.Invoke (value); }
