@@ -60,8 +60,9 @@ namespace UnityEngine {
 			doomed.Clear ();
 			frame++;
 			Input.up = false;
-			if (next != null) Load (next);
+			var load = next;
 			next = null;
+			if (load != null) Load (load);
 		}
 
 		static List<MonoBehaviour> Live () =>
