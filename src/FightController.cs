@@ -39,18 +39,18 @@ public class FightController : MonoBehaviour {
 
 	}
 	/// <summary>
-	/// dropTimer switches between two checks, one for whole seconds divisible by 120 and one for
-	/// seconds divisible by 121, and each match adds one "Power".
+	/// dropTimer switches between two checks, one for whole seconds that leave 120 when divided by 240
+	/// and one for multiples of 240, and each match adds one "Power", so one comes every 120 seconds.
 	/// </summary>
 	void Update () {
 		if (!dropTimer) {
-			if ((int)Time.realtimeSinceStartup % 120 == 0) {
+			if ((int)Time.realtimeSinceStartup % 240 == 120) {
 				print ("++");
 				dropTimer = true;
 				PlayerPrefs.SetInt ("Power",PlayerPrefs.GetInt("Power",5)+1);
 			}
 		} else {
-			if ((int)Time.realtimeSinceStartup % 121 == 0) {
+			if ((int)Time.realtimeSinceStartup % 240 == 0) {
 				print ("Harlow");
 				dropTimer = false;
 				PlayerPrefs.SetInt ("Power",PlayerPrefs.GetInt("Power",5)+1);
@@ -74,8 +74,8 @@ public class FightController : MonoBehaviour {
 	IEnumerator Spawner () {
 		while (enemy.CurrHP > 0) {
 			GameObject _btn = Instantiate (btnprefab, lines [Random.Range (0, lines.Length)], false) as GameObject;
-			// The gap between buttons shrinks with wins; for example, LevelC 10 gives 1.2 seconds.
-			yield return new WaitForSeconds (1.5f - PlayerPrefs.GetInt ("LevelC", 0)*0.03f);
+			// The gap between buttons shrinks with wins to 0.3 seconds; for example, LevelC 10 gives 1.2 seconds.
+			yield return new WaitForSeconds (Mathf.Max (0.3f, 1.5f - PlayerPrefs.GetInt ("LevelC", 0)*0.03f));
 		}
 	}
 }

@@ -108,7 +108,7 @@ public class MenuController : MonoBehaviour {
             if (!dropTimer)
             {
                 int dropsec = (int)Time.realtimeSinceStartup;
-                if (dropsec % 120 == 0)
+                if (dropsec % 240 == 120)
                 {
                     print("++");
                     dropTimer = true;
@@ -120,7 +120,7 @@ public class MenuController : MonoBehaviour {
             else
             {
                 int dropsec = (int)Time.realtimeSinceStartup;
-                if (dropsec % 121 == 0)
+                if (dropsec % 240 == 0)
                 {
                     print("Corvin");
                     dropTimer = false;

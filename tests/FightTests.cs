@@ -51,6 +51,9 @@ public class FightTests {
 		Assert.Equal (2.5f, Get<FightButtonController> ("FightButton(Clone)").speed, 0.001f);
 		Host.Do ("wait 1.2");
 		Assert.Equal (2, Buttons ());
+		ToFight (("LevelC", 50));
+		Host.Do ("wait 0.2");
+		Assert.Equal (1, Buttons ());
 	}
 
 	[Fact]

@@ -37,13 +37,13 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void OnTheMapPowerComesAtThe120And121SecondMarksInTurn () {
-		Launch ();
-		PlayerPrefs.SetInt ("Power", 3);
-		Get<PlayerController> ("Player").power = 3;
-		Host.Do ("wait 119.5");
+	public void OnTheMapPowerComesOnceEach120Seconds () {
+		Launch (("Power", 3));
+		Host.Do ("wait 119.9");
+		Assert.Equal (3, PlayerPrefs.GetInt ("Power"));
+		Host.Do ("wait 2");
 		Assert.Equal (4, PlayerPrefs.GetInt ("Power"));
-		Host.Do ("wait 0.9");
+		Host.Do ("wait 118.2");
 		Assert.Equal (5, PlayerPrefs.GetInt ("Power"));
 	}
 }

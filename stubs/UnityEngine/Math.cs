@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity): vectors, rotations, colours and Random.
+// Stand-in for the Unity engine (not Unity): vectors, rotations, colours, Mathf and Random.
 using System;
 using N = System.Numerics;
 
@@ -54,6 +54,10 @@ namespace UnityEngine {
 		public static Color white => new (1, 1, 1);
 		public static Color red => new (1, 0, 0);
 		public override string ToString () => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+	}
+
+	public static class Mathf {
+		public static float Max (float a, float b) => Math.Max (a, b);
 	}
 
 	public static class Random {

@@ -8,8 +8,8 @@ using System.Linq;
 namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime => Engine.frameTime;
-		/// The game clock, advanced by the frames; the engine's start-up takes 1 s before the first frame.
-		public static float realtimeSinceStartup => (float)(1 + Engine.frame * (double)Engine.frameTime);
+		/// The game clock, advanced by the frames.
+		public static float realtimeSinceStartup => (float)(Engine.frame * (double)Engine.frameTime);
 	}
 
 	public static class Input {
