@@ -25,7 +25,7 @@ public class FightController : MonoBehaviour {
 		database = GameObject.FindGameObjectWithTag ("BossDatabase").GetComponent<BossDatabase>();
 		ctroller = GetComponent<CanvasController>();
 		// CurrBoss is saved by the map scene before this scene loads.
-		GameObject bosspref = Instantiate (database.bosses[PlayerPrefs.GetInt("CurrBoss")], bossPlace.position,bossPlace.rotation) as GameObject;
+		GameObject bosspref = Instantiate (database.bosses[PlayerPrefs.GetInt("CurrBoss")], bossPlace.position,bossPlace.rotation);
 		// Example: LevelC 4 gives a boss with 120 HP.
 		float bosshp = 100+PlayerPrefs.GetInt("LevelC",0)*5;
 		bosspref.AddComponent<EnemyController> ().InitializeBoss (bosshp);
@@ -73,7 +73,7 @@ public class FightController : MonoBehaviour {
 	}
 	IEnumerator Spawner () {
 		while (enemy.CurrHP > 0) {
-			GameObject _btn = Instantiate (btnprefab, lines [Random.Range (0, lines.Length)], false) as GameObject;
+			GameObject _btn = Instantiate (btnprefab, lines [Random.Range (0, lines.Length)], false);
 			// The gap between buttons shrinks with wins to 0.3 seconds; for example, LevelC 10 gives 1.2 seconds.
 			yield return new WaitForSeconds (Mathf.Max (0.3f, 1.5f - PlayerPrefs.GetInt ("LevelC", 0)*0.03f));
 		}

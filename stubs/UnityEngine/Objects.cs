@@ -12,11 +12,11 @@ namespace UnityEngine {
 		/// Takes effect at the end of the frame, as in Unity.
 		public static void Destroy (Object obj) => Engine.doomed.Add (obj);
 
-		public static Object Instantiate (Object original) => Engine.Clone ((GameObject)original, null, true, null);
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) =>
-			Engine.Clone ((GameObject)original, null, true, t => { t.position = position; t.rotation = rotation; });
-		public static Object Instantiate (Object original, Transform parent, bool worldPositionStays) =>
-			Engine.Clone ((GameObject)original, parent, worldPositionStays, null);
+		public static T Instantiate<T> (T original) where T : Object => Engine.Clone (original as GameObject, null, true, null) as T;
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object =>
+			Engine.Clone (original as GameObject, null, true, t => { t.position = position; t.rotation = rotation; }) as T;
+		public static T Instantiate<T> (T original, Transform parent, bool worldPositionStays) where T : Object =>
+			Engine.Clone (original as GameObject, parent, worldPositionStays, null) as T;
 	}
 
 	public sealed class GameObject : Object {
