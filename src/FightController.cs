@@ -73,7 +73,7 @@ public class FightController : MonoBehaviour {
 	}
 	IEnumerator Spawner () {
 		while (enemy.CurrHP > 0) {
-			GameObject _btn = Instantiate (btnprefab, lines [Random.Range (0, lines.Length)], false);
+			Instantiate (btnprefab, lines [Random.Range (0, lines.Length)], false);
 			// The gap between buttons shrinks with wins to 0.3 seconds; for example, LevelC 10 gives 1.2 seconds.
 			yield return new WaitForSeconds (Mathf.Max (0.3f, 1.5f - PlayerPrefs.GetInt ("LevelC", 0)*0.03f));
 		}

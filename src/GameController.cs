@@ -44,8 +44,7 @@ public class GameController : MonoBehaviour {
             PlayerPrefs.SetInt("FL", 1);
         }
 		orderlevel = PlayerPrefs.GetInt ("Order",0);
-		var levelns = GameObject.FindGameObjectsWithTag ("Level");
-		foreach (var item in levelns) {
+		foreach (var item in GameObject.FindGameObjectsWithTag ("Level")) {
 			item.GetComponent<LevelController> ().UpdateLevelState (orderlevel, this);
 		}
 		// This is set after the stops are updated, so that LevelController.Spawner still sees the

@@ -45,7 +45,7 @@ public class LevelController : MonoBehaviour {
 		// Inside the same biome the boss saved under "bossId_"+levelId is shown again; otherwise a
 		// random boss is picked and saved.
 		if (PlayerPrefs.GetInt ("NL", 0) > 0) {
-			GameObject boss = Instantiate (database.bosses [PlayerPrefs.GetInt ("bossId_" + levelId)], BossSpawn.position, BossSpawn.rotation);
+			Instantiate (database.bosses [PlayerPrefs.GetInt ("bossId_" + levelId)], BossSpawn.position, BossSpawn.rotation);
 			bossId = PlayerPrefs.GetInt ("bossId_" + levelId);
 		}
 		else {

@@ -107,8 +107,7 @@ public class MenuController : MonoBehaviour {
         {
             if (!dropTimer)
             {
-                int dropsec = (int)Time.realtimeSinceStartup;
-                if (dropsec % 240 == 120)
+                if ((int)Time.realtimeSinceStartup % 240 == 120)
                 {
                     print("++");
                     dropTimer = true;
@@ -119,8 +118,7 @@ public class MenuController : MonoBehaviour {
             }
             else
             {
-                int dropsec = (int)Time.realtimeSinceStartup;
-                if (dropsec % 240 == 0)
+                if ((int)Time.realtimeSinceStartup % 240 == 0)
                 {
                     print("Corvin");
                     dropTimer = false;

@@ -75,8 +75,7 @@ public class PlayerController : MonoBehaviour {
         {
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(target.x, transform.position.y, target.z),
                 Time.deltaTime * 1.2f);
-            var _rot = new Vector3(target.x, transform.position.y, target.z);
-            Quaternion rotation = Quaternion.LookRotation(_rot-transform.position);
+            Quaternion rotation = Quaternion.LookRotation(new Vector3(target.x, transform.position.y, target.z)-transform.position);
             transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * 10f);
             yield return new WaitForEndOfFrame();
         }
