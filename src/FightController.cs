@@ -13,7 +13,7 @@ public class FightController : MonoBehaviour {
 	Animator anim;
 	BossDatabase database;
 	EnemyController enemy;
-	CanvasController ctroller;
+	CanvasController canvas;
 	AudioSource source;
 	public AudioClip[] clips;
 	public int currhp;
@@ -23,12 +23,12 @@ public class FightController : MonoBehaviour {
 		// Each fight costs one "Power", which starts at 5.
 		PlayerPrefs.SetInt ("Power",PlayerPrefs.GetInt("Power",5)-1);
 		database = GameObject.FindGameObjectWithTag ("BossDatabase").GetComponent<BossDatabase>();
-		ctroller = GetComponent<CanvasController>();
+		canvas = GetComponent<CanvasController>();
 		// CurrBoss is saved by the map scene before this scene loads.
-		GameObject bosspref = Instantiate (database.bosses[PlayerPrefs.GetInt("CurrBoss")], bossPlace.position,bossPlace.rotation);
+		GameObject boss = Instantiate (database.bosses[PlayerPrefs.GetInt("CurrBoss")], bossPlace.position,bossPlace.rotation);
 		// Example: LevelC 4 gives a boss with 120 HP.
 		float bosshp = 100+PlayerPrefs.GetInt("LevelC",0)*5;
-		bosspref.AddComponent<EnemyController> ().InitializeBoss (bosshp);
+		boss.AddComponent<EnemyController> ().InitializeBoss (bosshp);
 	}
 	// Use this for initialization
 	void Start () {
@@ -68,7 +68,7 @@ public class FightController : MonoBehaviour {
 		anim.SetTrigger ("Blood");
 		enemy.GetComponent<Animator> ().SetTrigger ("Attack");
 		if (currhp<=0) {
-			ctroller.OnLose ();
+			canvas.OnLose ();
 		}
 	}
 	IEnumerator Spawner () {

@@ -27,16 +27,16 @@ public class GameController : MonoBehaviour {
 			if (PlayerPrefs.GetInt ("NL", 0) > 0) {
 				Instantiate (bioms [PlayerPrefs.GetInt ("Biome")]);
 			} else {
-				int bionom;
+				int biome;
 				// Example with 4 biomes: if the last biome was index 3, the next is 0; otherwise a
 				// random index from 1 to 3 is chosen, since the upper bound is exclusive.
 				if (PlayerPrefs.GetInt ("Biome") == bioms.Length - 1) {
-					bionom = 0;
+					biome = 0;
 				} else {
-					bionom = Random.Range (1, bioms.Length);
+					biome = Random.Range (1, bioms.Length);
 				}
-				Instantiate (bioms [bionom]);
-				PlayerPrefs.SetInt ("Biome", bionom);
+				Instantiate (bioms [biome]);
+				PlayerPrefs.SetInt ("Biome", biome);
 			}
         }
         else { Instantiate(bioms[0]);
